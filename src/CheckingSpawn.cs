@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class CheckingSpawn : MonoBehaviour
+{
+}
