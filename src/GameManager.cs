@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Data;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;

@@ -94,11 +94,13 @@ public class PlayerInfo : MonoBehaviour
     public void SetBarSize()
 	{
         ObscuredPrefs.SetBool("BARSIZE", true);
+        isAchievementBarSize = true;
 	}
 
     public void SetFastMissile()
 	{
         ObscuredPrefs.SetBool("FASTMISSILE", true);
+        isAchievementfastMissile = true;
 	}
 
 	/// <summary>
