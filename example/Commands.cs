@@ -59,7 +59,11 @@ public static class Commands
                 }
                 if (w[0] == "hit" || w[0] == "stay")
                 {
-                    Engine.Collide(a, b, w[0] == "stay");
+                    // A stay is one contact report a fixed step; stay A B N sends N of them.
+                    for (int i = w[0] == "stay" && w.Length > 3 ? int.Parse(w[3]) : 1; i > 0; i--)
+                    {
+                        Engine.Collide(a, b, w[0] == "stay");
+                    }
                 }
                 else
                 {
