@@ -8,12 +8,6 @@ using Xunit;
 
 public class GameTests
 {
-    static GameObject Take(string pool, float x, float y)
-    {
-        ObjectPoolManager.Instance.objectPoolTable[pool].TryGetNextObject(new Vector3(x, y, 0), Quaternion.identity, out GameObject g);
-        return g;
-    }
-
     static List<Transform> Active(string pool)
     {
         Transform t = ObjectPoolManager.Instance.objectPoolTable[pool].transform;
@@ -138,9 +132,9 @@ public class GameTests
             p.Do("hit BallNormal BrickBar");
             Assert.Equal(Vector2.zero, rb.velocity);
             Assert.Equal(0.4f, rb.gravityScale);
-            Take("ItemNormalUp", 0, -3);
+            Play.Take("ItemNormalUp", 0, -3);
             p.Do("hit ItemNormalUp BrickBar");
-            Ball_Normal fresh = Take("BallNormal", 0, 0).GetComponent<Ball_Normal>();
+            Ball_Normal fresh = Play.Take("BallNormal", 0, 0).GetComponent<Ball_Normal>();
             fresh.transform.localScale = Vector3.one * 0.5f;
             Assert.False(fresh.isPowerUp);
             p.Do("hit BallNormal#2 BrickBar", "wait 0.5");
@@ -156,7 +150,7 @@ public class GameTests
         using (Play p = new Play())
         {
             p.StartGame();
-            Ball_Grow g = Take("BallGrow", 0, 0).GetComponent<Ball_Grow>();
+            Ball_Grow g = Play.Take("BallGrow", 0, 0).GetComponent<Ball_Grow>();
             Assert.Equal(1, g.damage);
             int[] damage = { 4, 7, 10, 13, 13 };
             float[] size = { 1.5f, 2.25f, 3.375f, 4f, 4f };
@@ -193,20 +187,20 @@ public class GameTests
             p.StartGame();
             Block block = p.Get<Block>("Block1");
             block.SetBlock(100);
-            Take("BallSS", 0, 0);
+            Play.Take("BallSS", 0, 0);
             p.Do("hit BallSS Block1");
             Assert.Equal(Color.red, LastDamage(p).color);
-            Take("BallGrow", 0, 0);
+            Play.Take("BallGrow", 0, 0);
             p.Do("hit BallGrow BrickBar", "hit BallGrow Block1");
             Assert.Equal("-4", LastDamage(p).text);
             Assert.Equal(Color.green, LastDamage(p).color);
-            Take("BallMissile", 0, 1);
+            Play.Take("BallMissile", 0, 1);
             p.Out();
             p.Do("hit BallMissile Block1");
             Assert.Contains("particles MissileExplosion(Clone) emit 8 at (0, 1.2, 0)", p.Out());
             Assert.Equal(Color.yellow, LastDamage(p).color);
             Assert.Null(p.Find("BallMissile"));
-            Take("BallMissile", 0, 1);
+            Play.Take("BallMissile", 0, 1);
             p.Do("hit BallMissile LeftWall");
             Assert.Null(p.Find("BallMissile"));
             Assert.DoesNotContain("MissileExplosion", p.Out());
@@ -225,7 +219,7 @@ public class GameTests
             p.StartGame();
             Block block = p.Get<Block>("Block1");
             block.SetBlock(100);
-            Take("BallSmite", 0, 0);
+            Play.Take("BallSmite", 0, 0);
             p.Out();
             p.Do("hit BallSmite Block1");
             string o = p.Out();
@@ -236,7 +230,7 @@ public class GameTests
             Assert.Contains("play one shot bomb", o);
             Assert.Null(p.Find("BallSmite"));
             block.SetBlock(3);
-            Take("BallSmite", 0, 0);
+            Play.Take("BallSmite", 0, 0);
             p.Do("hit BallSmite Block1");
             Assert.Equal(1, block.blockCount);
         }
@@ -348,7 +342,7 @@ public class GameTests
         using (Play p = new Play())
         {
             p.StartGame();
-            GameObject item = Take("ItemBar", 0, -3);
+            GameObject item = Play.Take("ItemBar", 0, -3);
             p.Out();
             p.Do("hit ItemBar BrickBar");
             Assert.Contains("play one shot getItem", p.Out());
@@ -378,7 +372,7 @@ public class GameTests
             for (int i = 0; i < 3; i++)
             {
                 bar.localScale = Vector3.one * from[i];
-                Take("ItemBar", 0, -3);
+                Play.Take("ItemBar", 0, -3);
                 p.Do("hit ItemBar BrickBar", "wait 0.7");
                 Assert.Equal(from[i] * factor[i], bar.localScale.x, 0.001f);
             }
@@ -391,7 +385,7 @@ public class GameTests
         using (Play p = new Play())
         {
             p.StartGame();
-            Take("ItemMissile", 0, -3);
+            Play.Take("ItemMissile", 0, -3);
             p.Do("hit ItemMissile BrickBar");
             Assert.Equal("missile", p.Get<GetItemCam>("GetItemCam").myText.text);
             GameObject m = p.Find("BallMissile");
@@ -402,7 +396,7 @@ public class GameTests
             Func<double[]> xs = () => Active("BallMissile").Select(t => Math.Round(t.position.x, 2)).Distinct().OrderBy(x => x).ToArray();
             for (int level = 2; level <= 10; level++)
             {
-                Take("ItemMissile", 0, -3);
+                Play.Take("ItemMissile", 0, -3);
                 p.Do("hit ItemMissile BrickBar", "wait 0.7");
                 if (level == 3)
                 {
@@ -425,8 +419,8 @@ public class GameTests
         {
             p.StartGame();
             Assert.Null(p.Find("BrickFloorBar"));
-            Take("ItemFloor", 0, -3);
-            Take("ItemSubBar", 0, -3);
+            Play.Take("ItemFloor", 0, -3);
+            Play.Take("ItemSubBar", 0, -3);
             p.Do("hit ItemFloor BrickBar", "hit ItemSubBar BrickBar");
             Transform floor = p.Find("BrickFloorBar").transform;
             Assert.Equal(new Vector3(0, -3.86f, 0), floor.position);
@@ -452,15 +446,15 @@ public class GameTests
         {
             p.StartGame();
             Ball_Normal b = p.Get<Ball_Normal>("BallNormal");
-            Take("ItemNormalUp", 0, -3);
-            Take("ItemSlow", 0, -3);
+            Play.Take("ItemNormalUp", 0, -3);
+            Play.Take("ItemSlow", 0, -3);
             p.Do("hit ItemNormalUp BrickBar", "hit ItemSlow BrickBar");
             Assert.Equal("power ball", p.Get<GetItemCam>("GetItemCam").myText.text);
             Assert.Equal("Slow", p.Get<GetItemCam>("GetItemCam#2").myText.text);
             Assert.Equal(2, b.damage);
             Assert.NotNull(p.Find("SlowField"));
             p.Wait(4f);
-            Take("ItemSlow", 0, -3);
+            Play.Take("ItemSlow", 0, -3);
             p.Do("hit ItemSlow BrickBar", "wait 4.9");
             Assert.NotNull(p.Find("SlowField"));
             p.Wait(0.2f);
@@ -478,7 +472,7 @@ public class GameTests
         using (Play p = new Play())
         {
             p.StartGame();
-            Take("ItemSlow", 0, -3);
+            Play.Take("ItemSlow", 0, -3);
             p.Do("hit ItemSlow BrickBar");
             GameObject ball = p.Find("BallNormal");
             Rigidbody2D rb = ball.GetComponent<Rigidbody2D>();
@@ -487,7 +481,7 @@ public class GameTests
             Assert.Equal(new Vector2(0, 1.25f), rb.velocity);
             p.Do("exit BallNormal SlowField");
             Assert.Equal(new Vector2(0, 5), rb.velocity);
-            Rigidbody2D item = Take("ItemFloor", 0, 0).GetComponent<Rigidbody2D>();
+            Rigidbody2D item = Play.Take("ItemFloor", 0, 0).GetComponent<Rigidbody2D>();
             item.velocity = new Vector2(0, -2);
             p.Do("enter ItemFloor SlowField");
             Assert.Equal(new Vector2(0, -0.8f), item.velocity);
@@ -507,7 +501,7 @@ public class GameTests
         using (Play p = new Play())
         {
             p.StartGame();
-            Take("ItemSlow", 0, -3);
+            Play.Take("ItemSlow", 0, -3);
             p.Do("hit ItemSlow BrickBar");
             GameObject ball = p.Find("BallNormal");
             Rigidbody2D rb = ball.GetComponent<Rigidbody2D>();

@@ -52,6 +52,13 @@ public sealed class Play : IDisposable
         return Find(name).GetComponent<T>();
     }
 
+    /// <summary>Takes an object from the game's pool, placed at x, y, as the scripts do.</summary>
+    public static GameObject Take(string pool, float x, float y)
+    {
+        ObjectPoolManager.Instance.objectPoolTable[pool].TryGetNextObject(new Vector3(x, y, 0), Quaternion.identity, out GameObject g);
+        return g;
+    }
+
     /// <summary>Presses start in the menu and waits until the game scene runs.</summary>
     public void StartGame()
     {

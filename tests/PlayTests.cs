@@ -5,12 +5,6 @@ using Xunit;
 
 public class PlayTests
 {
-    static GameObject Pooled(string pool, float x, float y)
-    {
-        ObjectPoolManager.Instance.objectPoolTable[pool].TryGetNextObject(new Vector3(x, y, 0), Quaternion.identity, out GameObject g);
-        return g;
-    }
-
     static Vector2 Velocity(GameObject ball)
     {
         return ball.GetComponent<Ball>().rigidbody2D.velocity;
@@ -22,10 +16,10 @@ public class PlayTests
         using (Play p = new Play())
         {
             p.StartGame();
-            GameObject item = Pooled("ItemBar", 0, 2);
+            GameObject item = Play.Take("ItemBar", 0, 2);
             GameManager.Instance.AddGameObjectSet(item);
             GameObject first = p.Find("BallNormal");
-            Pooled("BallNormal", 0, 1);
+            Play.Take("BallNormal", 0, 1);
             p.Do("hit BallNormal#2 BrickBar", "enter BottomWall ItemBar", "enter BottomWall BallNormal");
             Assert.False(item.activeSelf);
             Assert.False(first.activeSelf);
@@ -48,8 +42,8 @@ public class PlayTests
         {
             p.StartGame();
             GameObject unfired = p.Find("BallNormal");
-            GameObject slow = Pooled("BallNormal", -1, 1);
-            GameObject moving = Pooled("BallNormal", 1, 1);
+            GameObject slow = Play.Take("BallNormal", -1, 1);
+            GameObject moving = Play.Take("BallNormal", 1, 1);
             p.Do("hit BallNormal#2 BrickBar", "hit BallNormal#3 BrickBar");
             slow.GetComponent<Ball>().rigidbody2D.velocity = new Vector2(0.99f, 0);
             moving.GetComponent<Ball>().rigidbody2D.velocity = new Vector2(1, 0);
@@ -68,7 +62,7 @@ public class PlayTests
         {
             p.StartGame();
             GameObject kept = p.Find("BallNormal");
-            GameObject small = Pooled("BallNormal", 0, 1);
+            GameObject small = Play.Take("BallNormal", 0, 1);
             p.Do("hit BallNormal#2 BrickBar");
             kept.transform.localScale = Vector3.one * 0.2f;
             small.transform.localScale = Vector3.one * 0.19f;
@@ -361,7 +355,7 @@ public class PlayTests
             BrickBarMirror mirror = new GameObject("Mirror").AddComponent<BrickBarMirror>();
             Transform bar = p.Find("BrickBar").transform;
             mirror.originalBar = bar;
-            Pooled("ItemBar", 0, -3);
+            Play.Take("ItemBar", 0, -3);
             p.Do("hit BrickBar ItemBar", "touch down 504 300");
             p.Wait(0.7f);
             Assert.True(bar.position.x > 1);
