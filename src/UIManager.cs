@@ -39,6 +39,7 @@ public class UIManager : MonoBehaviour
     public GameObject soundOff;
     public GameObject musicOn;
     public GameObject musicOff;
+    private bool isGameOver;
 
     private void Awake()
     {
@@ -84,6 +85,10 @@ public class UIManager : MonoBehaviour
 
     public void GameOver()
     {
+        // One game opens its game over once, however the player leaves it.
+        if (isGameOver)
+            return;
+        isGameOver = true;
         ADSManager.Instance.ShowInterstitial();
         AudioManager.Instance.PlaySFX("gameOver");
         AudioManager.Instance.BGMStop();

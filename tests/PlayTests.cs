@@ -1,3 +1,4 @@
+using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -259,22 +260,33 @@ public class PlayTests
         {
             p.StartGame();
             GameManager old = GameManager.Instance;
-            p.Do("enter BottomWall BallNormal");
+            p.Do("click PauseButton", "click GiveUpButton");
             p.Wait(1.5f);
+            p.Out();
             p.Do("click RetryButton");
             p.Wait(0.1f);
+            AssertNoSecondGameOver(p.Out());
             Assert.NotSame(old, GameManager.Instance);
             Assert.Null(p.Find("GameOverPanel"));
             Assert.Equal("0", p.Get<Text>("Score").text);
             Assert.Equal(1f, Time.timeScale);
             Assert.NotNull(p.Find("BallNormal"));
-            p.Do("enter BottomWall BallNormal");
+            p.Do("click PauseButton", "click GiveUpButton");
             p.Wait(1.5f);
-            p.Do("click HomeButton");
+            p.Out();
+            p.Do("click GiveUpButton", "click HomeButton");
             p.Wait(0.1f);
+            AssertNoSecondGameOver(p.Out());
+            Assert.Equal(2, PlayGamesPlatform.Reports.Count(r => r.StartsWith("score")));
             Assert.NotNull(p.Find("StartButton"));
             Assert.Null(p.Find("GameManager"));
         }
+    }
+
+    static void AssertNoSecondGameOver(string o)
+    {
+        Assert.DoesNotContain("interstitial show\n", o);
+        Assert.DoesNotContain("gameOver", o);
     }
 
     [Fact]
