@@ -57,6 +57,17 @@ public static class Commands
                     Console.WriteLine("no active object " + (a == null ? w[1] : w[2]));
                     break;
                 }
+                string bare = a.GetComponentInChildren<Collider2D>(true) == null ? w[1] : b.GetComponentInChildren<Collider2D>(true) == null ? w[2] : null;
+                if (bare != null)
+                {
+                    Console.WriteLine("no collider on " + bare);
+                    break;
+                }
+                if (Time.timeScale == 0)
+                {
+                    Console.WriteLine("time is stopped: no contact " + string.Join(" ", w));
+                    break;
+                }
                 if (w[0] == "hit" || w[0] == "stay")
                 {
                     // A stay is one contact report a fixed step; stay A B N sends N of them.
@@ -81,6 +92,10 @@ public static class Commands
                 Console.WriteLine(MobileNativePopups.Press(label) ? "pressed " + label : "no dialog button " + label);
                 break;
             case "app":
+                if (w[1] != "pause" && w[1] != "resume")
+                {
+                    throw new ArgumentException("app pause|resume");
+                }
                 Engine.ApplicationPause(w[1] == "pause");
                 Console.WriteLine("app " + w[1]);
                 break;
@@ -91,6 +106,11 @@ public static class Commands
                 Console.WriteLine("? " + string.Join(" ", w) + " (commands: wait, click, touch, hit, stay, enter, exit, key, dialog, app, show)");
                 break;
         }
+    }
+
+    static string Colour(Color c)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", c.r, c.g, c.b, c.a);
     }
 
     static float Number(string text)
@@ -136,10 +156,22 @@ public static class Commands
         {
             Transform tr = t.Item1.transform;
             sb.Append(new string(' ', t.Item2 * 2)).Append(t.Item1.name).Append(" pos ").Append(tr.position).Append(" scale ").Append(tr.localScale);
+            Rigidbody2D body = t.Item1.GetComponent<Rigidbody2D>();
+            if (body != null)
+            {
+                sb.Append(" velocity ").Append(body.velocity);
+            }
             Text text = t.Item1.GetComponent<Text>();
             if (text != null)
             {
-                sb.Append(" text \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+                sb.Append(" text \"").Append(text.text.Replace("\n", "\\n")).Append("\" color ").Append(Colour(text.color));
+            }
+            Image image = t.Item1.GetComponent<Image>();
+            SpriteRenderer renderer = t.Item1.GetComponent<SpriteRenderer>();
+            if (image != null || renderer != null)
+            {
+                Sprite sprite = image != null ? image.sprite : renderer.sprite;
+                sb.Append(" sprite ").Append(sprite != null ? sprite.name : "none").Append(" color ").Append(Colour(image != null ? image.color : renderer.color));
             }
             Camera camera = t.Item1.GetComponent<Camera>();
             if (camera != null)

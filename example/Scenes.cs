@@ -122,6 +122,7 @@ public static class Scenes
         eye.ps = eye.gameObject.AddComponent<ParticleSystem>();
         eye.eyeOpen = new Sprite("eye_open");
         eye.eyeClose = new Sprite("eye_close");
+        eye.image.sprite = eye.eyeOpen;
         return eye;
     }
 

@@ -246,9 +246,11 @@ public class GameTests
             block.SetBlock(300);
             GameObject poison = new GameObject("Poison");
             poison.AddComponent<Rigidbody2D>();
+            poison.AddComponent<CircleCollider2D>();
             poison.AddComponent<Ball_Poison>();
             GameObject leech = new GameObject("Leech");
             leech.AddComponent<Rigidbody2D>();
+            leech.AddComponent<CircleCollider2D>();
             leech.AddComponent<Ball_Leech>();
             p.Do("hit Poison Block1", "hit Leech Block1");
             Assert.Equal(300 - 1 - 3 - 1 - 1, block.blockCount);

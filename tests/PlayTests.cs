@@ -133,11 +133,16 @@ public class PlayTests
             float t = Time.time;
             p.Wait(1);
             Assert.Equal(t, Time.time);
+            p.Do("hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1");
+            Assert.Equal("5", p.Find("Block1").GetComponentInChildren<Text>().text);
+            Assert.Equal(0, GameManager.Instance.SCORE);
             p.Do("click ResumeButton");
             Assert.Null(p.Find("PausePopup"));
             Assert.Equal(1f, Time.timeScale);
             p.Wait(1);
             Assert.True(Time.time > t + 0.9f);
+            p.Do("hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1", "hit BallNormal Block1");
+            Assert.Equal(1, GameManager.Instance.SCORE);
         }
     }
 
