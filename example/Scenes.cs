@@ -241,7 +241,7 @@ public static class Scenes
         Wall("RightWall", cp, true, true);
     }
 
-    static GameObject Ball<T>(string name, Transform holder) where T : Ball
+    public static GameObject Ball<T>(string name, Transform holder) where T : Ball
     {
         GameObject g = Make(name, holder);
         g.AddComponent<Rigidbody2D>();

@@ -470,4 +470,50 @@ public class PlayTests
             Assert.False(g.activeSelf);
         }
     }
+
+    [Fact]
+    public void X4_BallColorDamageMatchesItsColour()
+    {
+        using (Play p = new Play())
+        {
+            p.StartGame();
+            GameObject g = Scenes.Ball<Ball_Color>("BallColor", null);
+            Ball_Color ball = g.GetComponent<Ball_Color>();
+            Color[] colours = { Color.red, new Color(1, 0.5f, 0, 1), Color.yellow, Color.green, Color.cyan, Color.blue, new Color(0.5f, 0, 1, 1) };
+            int[] counts = new int[7];
+            for (int i = 0; i < 200; i++)
+            {
+                g.SetActive(false);
+                g.SetActive(true);
+                int k = ball.damage / 5 - 1;
+                Assert.Equal(colours[k], g.GetComponentInChildren<SpriteRenderer>().color);
+                counts[k]++;
+            }
+            Assert.True(counts[0] > counts[6]);
+            Assert.True(counts.Count(c => c > 0) > 1);
+            Block block = p.Get<Block>("Block1");
+            block.SetBlock(300);
+            p.Do("hit BallColor Block1");
+            Assert.Equal(300 - ball.damage, block.blockCount);
+        }
+    }
+
+    [Fact]
+    public void X5_BrickBarScreenPosKeepsItsScreenHeight()
+    {
+        using (Play p = new Play())
+        {
+            p.StartGame();
+            GameObject g = new GameObject("Held");
+            g.transform.position = new Vector3(1, -2, 0);
+            g.AddComponent<BrickBarScreenPos>().cp = p.Get<CameraPosition>("Main Camera");
+            p.Wait(0.1f);
+            float y = Camera.main.WorldToScreenPoint(g.transform.position).y;
+            p.Get<CameraPosition>("Main Camera").ResizeCamera();
+            p.Wait(0.1f);
+            Assert.NotEqual(5f, Camera.main.orthographicSize);
+            Assert.NotEqual(-2f, g.transform.position.y, 2);
+            Assert.Equal(y, Camera.main.WorldToScreenPoint(g.transform.position).y, 1);
+        }
+    }
 }
