@@ -57,15 +57,10 @@ public static class Commands
                     Console.WriteLine("no active object " + (a == null ? w[1] : w[2]));
                     break;
                 }
-                string bare = a.GetComponentInChildren<Collider2D>(true) == null ? w[1] : b.GetComponentInChildren<Collider2D>(true) == null ? w[2] : null;
-                if (bare != null)
+                string refused = Engine.NoContact(a, b);
+                if (refused != null)
                 {
-                    Console.WriteLine("no collider on " + bare);
-                    break;
-                }
-                if (Time.timeScale == 0)
-                {
-                    Console.WriteLine("time is stopped: no contact " + string.Join(" ", w));
+                    Console.WriteLine(refused + " (" + string.Join(" ", w) + ")");
                     break;
                 }
                 if (w[0] == "hit" || w[0] == "stay")
