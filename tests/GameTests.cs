@@ -468,17 +468,23 @@ public class GameTests
         }
     }
 
+    /// <summary>Starts a game, takes a slow item with the bar and puts the ball just above the bar.</summary>
+    static Rigidbody2D SlowFieldAndBallAboveTheBar(Play p)
+    {
+        p.StartGame();
+        Play.Take("ItemSlow", 0, -3);
+        p.Do("hit ItemSlow BrickBar");
+        GameObject ball = p.Find("BallNormal");
+        ball.transform.position = new Vector3(0, -2.4f, 0);
+        return ball.GetComponent<Rigidbody2D>();
+    }
+
     [Fact]
     public void G7_SlowField()
     {
         using (Play p = new Play())
         {
-            p.StartGame();
-            Play.Take("ItemSlow", 0, -3);
-            p.Do("hit ItemSlow BrickBar");
-            GameObject ball = p.Find("BallNormal");
-            Rigidbody2D rb = ball.GetComponent<Rigidbody2D>();
-            ball.transform.position = new Vector3(0, -2.4f, 0);
+            Rigidbody2D rb = SlowFieldAndBallAboveTheBar(p);
             p.Do("hit BallNormal BrickBar", "enter BallNormal SlowField");
             Assert.Equal(new Vector2(0, 1.25f), rb.velocity);
             p.Do("exit BallNormal SlowField");
@@ -502,12 +508,7 @@ public class GameTests
     {
         using (Play p = new Play())
         {
-            p.StartGame();
-            Play.Take("ItemSlow", 0, -3);
-            p.Do("hit ItemSlow BrickBar");
-            GameObject ball = p.Find("BallNormal");
-            Rigidbody2D rb = ball.GetComponent<Rigidbody2D>();
-            ball.transform.position = new Vector3(0, -2.4f, 0);
+            Rigidbody2D rb = SlowFieldAndBallAboveTheBar(p);
             p.Do("enter BallNormal SlowField");
             Assert.Equal(0.1f, rb.gravityScale, 0.0001f);
             p.Do("hit BallNormal BrickBar");
