@@ -156,6 +156,7 @@ public class ADSManager : MonoBehaviour
         Debug.Log("video close");
 		if (isSeeVideoToTheEnd) {
             Debug.Log("onReward call");
+            isSeeVideoToTheEnd = false;
 
             Time.timeScale = 1f;
             PlayerInfo.Instance.hiddenOn = true;

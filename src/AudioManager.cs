@@ -52,6 +52,11 @@ public class AudioManager : MonoBehaviour
 
             
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         Transform t1 = transform.Find("_SFXSource");
         Transform t2 = transform.Find("_SFXSource2");
         Transform t3 = transform.Find("_BGMSource");
@@ -268,6 +273,7 @@ public class AudioManager : MonoBehaviour
     public void SFXStop()
     {
         sfxSource.Stop();
+        sfxSource2.Stop();
         this.sfxOff = true;
     }
 

@@ -9,6 +9,10 @@ public class Ball_Leech : Ball
     public float leechIntervalTime = 1.5f;
     public int leechDamage = 1;
 
+    // The block this ball is stuck to, until it disables itself.
+    [HideInInspector]
+    public GameObject leechBlock;
+
     /// <summary>
     /// Snaps to the contact point, then on a block it stops and becomes a trigger so it sticks in
     /// place. It disables itself after leechTotalTime.
@@ -20,6 +24,7 @@ public class Ball_Leech : Ball
             transform.position = col.contacts[0].point;
         if(col.gameObject.CompareTag("block"))
         {
+            leechBlock = col.gameObject;
             rigidbody2D.velocity = Vector3.zero;
             if(collider2D != null)
                 collider2D.isTrigger = true;
@@ -47,6 +52,7 @@ public class Ball_Leech : Ball
 
     private void InActive()
     {
+        leechBlock = null;
         gameObject.SetActive(false);
     }
 }

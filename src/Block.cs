@@ -269,6 +269,9 @@ public class Block : MonoBehaviour
 
         for (int i = 0; i < leechList.Count; i++)
         {
+            // A leech that has since left this block, and may be back in play, is not removed.
+            if (leechList[i].GetComponent<Ball_Leech>().leechBlock != gameObject)
+                continue;
             GameManager.Instance.RemoveGameObjectSet(leechList[i]);
             leechList[i].SetActive(false);
         }

@@ -21,6 +21,8 @@ public class Item_MissileComponent : MonoBehaviour
     {
         // Reset on each enable, so upgrades do not carry over to a reused object.
         level = 1;
+        fireCount = 1;
+        firePerSecond = 1.5f;
         SetFirePerSecond(firePerSecond);
     }
 

@@ -17,7 +17,9 @@ public class Item_SlowComponent : MonoBehaviour
 
     private void OnEnable()
     {
-        // Reset for pool reuse, because SizeUp may have scaled the field up earlier.
+        // Reset for pool reuse, because SizeUp may have scaled the field up earlier; its tween may
+        // still be running.
+        transform.DOKill();
         transform.localScale = Vector3.one;
         ballSet.Clear();
     }

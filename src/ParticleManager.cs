@@ -53,7 +53,8 @@ public class ParticleManager : MonoBehaviour
     public ParticleSystem ReadyParticle(string name)
     {
         // 만약 이미 포함되어 있으면
-        if (particleTable.ContainsKey(name))
+        // (a cached effect destroyed with its parent or a scene is loaded again)
+        if (particleTable.ContainsKey(name) && particleTable[name] != null)
         {
             // 리턴
             return particleTable[name];
@@ -85,7 +86,7 @@ public class ParticleManager : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
 
-        particleTable.Add(name, ps);
+        particleTable[name] = ps;
         return ps;
     }
 
@@ -96,7 +97,8 @@ public class ParticleManager : MonoBehaviour
     public ParticleSystem GetParticleSystem(string name)
     {
         // 만약 이미 포함되어 있으면
-        if (particleTable.ContainsKey(name))
+        // (a cached effect destroyed with its parent or a scene is loaded again)
+        if (particleTable.ContainsKey(name) && particleTable[name] != null)
         {
             // 리턴
             return particleTable[name];
@@ -122,7 +124,7 @@ public class ParticleManager : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
 
-        particleTable.Add(name, ps);
+        particleTable[name] = ps;
         return ps;
     }
 
@@ -137,7 +139,7 @@ public class ParticleManager : MonoBehaviour
         // GetParticleSystem.
         if(particleTable.ContainsKey(name))
         {
-            ParticleSystem findParticle = particleTable[name];
+            ParticleSystem findParticle = GetParticleSystem(name);
             if (findParticle != null)
             {
                 // 만약 비활성화 되어 있으면 재생되지 않기 때문에 활성화를 먼저 함
@@ -164,7 +166,7 @@ public class ParticleManager : MonoBehaviour
     {
         if (particleTable.ContainsKey(name))
         {
-            ParticleSystem findParticle = particleTable[name];
+            ParticleSystem findParticle = GetParticleSystem(name);
             if (findParticle != null)
             {
                 // 만약 비활성화 되어 있으면 재생되지 않기 때문에 활성화를 먼저 함
@@ -188,7 +190,7 @@ public class ParticleManager : MonoBehaviour
     {
         if (particleTable.ContainsKey(name))
         {
-            ParticleSystem findParticle = particleTable[name];
+            ParticleSystem findParticle = GetParticleSystem(name);
             if (findParticle != null)
             {
                 // 만약 비활성화 되어 있으면 재생되지 않기 때문에 활성화를 먼저 함
@@ -213,7 +215,7 @@ public class ParticleManager : MonoBehaviour
     {
         if (particleTable.ContainsKey(name))
         {
-            ParticleSystem findParticle = particleTable[name];
+            ParticleSystem findParticle = GetParticleSystem(name);
             if (findParticle != null)
             {
                 // 만약 비활성화 되어 있으면 재생되지 않기 때문에 활성화를 먼저 함
@@ -241,7 +243,7 @@ public class ParticleManager : MonoBehaviour
     {
         if (particleTable.ContainsKey(name))
         {
-            ParticleSystem findParticle = particleTable[name];
+            ParticleSystem findParticle = GetParticleSystem(name);
             if (findParticle != null)
             {
                 // 만약 비활성화 되어 있으면 재생되지 않기 때문에 활성화를 먼저 함
@@ -314,8 +316,10 @@ public class ParticleManager : MonoBehaviour
     {
         foreach(KeyValuePair<string, ParticleSystem> ps in particleTable)
         {
-            // Stops every cached effect, but leaves each one active and where it is.
-            ps.Value.Stop();
+            // Stops every cached effect, but leaves each one active and where it is; one destroyed
+            // with a parent or scene is skipped.
+            if (ps.Value != null)
+                ps.Value.Stop();
         }
     }
 

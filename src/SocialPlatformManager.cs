@@ -23,8 +23,7 @@ public class SocialPlatformManager : MonoBehaviour
 
     private int count = 0;
     /// <summary>
-    /// This is an instance field, so it is false on every new object and the else branch here never
-    /// runs.
+    /// Set on the copy that is kept across scenes.
     /// </summary>
     private bool created = false;
 
@@ -32,7 +31,7 @@ public class SocialPlatformManager : MonoBehaviour
 
     private void Awake()
     {
-        if(!created)
+        if(Instance == null)
         {
             DontDestroyOnLoad(this.gameObject);
             created = true;
@@ -40,9 +39,10 @@ public class SocialPlatformManager : MonoBehaviour
         else
         {
             Destroy(this.gameObject);
+            return;
         }
         
-        // The last object to run Awake becomes Instance.
+        // The first object to run Awake becomes Instance; later copies destroy themselves.
         Instance = GetComponent<SocialPlatformManager>();
     }
 

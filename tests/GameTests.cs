@@ -219,6 +219,11 @@ public class GameTests
             p.StartGame();
             Block block = p.Get<Block>("Block1");
             block.SetBlock(100);
+            // The Smite effect was played under an object that is gone: it is loaded again.
+            GameObject holder = new GameObject("Holder");
+            ParticleManager.Instance.ParticlePlay("Smite", Vector3.zero, Quaternion.identity, Vector3.one, holder.transform);
+            UnityEngine.Object.Destroy(holder);
+            p.Wait(0.1f);
             Play.Take("BallSmite", 0, 0);
             p.Out();
             p.Do("hit BallSmite Block1");
@@ -257,6 +262,12 @@ public class GameTests
             p.Wait(11f);
             Assert.Equal(300 - 2 - 34 * 3 - 7, block.blockCount);
             Assert.False(leech.activeSelf);
+            // Back in play when the block it left breaks, it stays.
+            leech.SetActive(true);
+            block.SetBlock(1);
+            p.Do("hit BallNormal Block1", "wait 1");
+            Assert.Equal(1, GameManager.Instance.SCORE);
+            Assert.True(leech.activeSelf);
         }
     }
 
@@ -411,6 +422,13 @@ public class GameTests
                 Assert.Equal(level < 9 ? 0 : 1, Reported("SUPER_FAST_MISSILE"));
             }
             Assert.True(PlayerInfo.Instance.isAchievementfastMissile);
+            // Enabled again, the component fires from level one: one missile a volley.
+            Item_MissileComponent missiles = p.Get<Item_MissileComponent>("BrickBar");
+            missiles.enabled = false;
+            missiles.enabled = true;
+            Active("BallMissile").ForEach(t => t.gameObject.SetActive(false));
+            p.Wait(0.6f);
+            Assert.Single(Active("BallMissile"));
         }
     }
 
