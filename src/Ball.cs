@@ -63,7 +63,6 @@ public class Ball : MonoBehaviour
         rigidbody2D.gravityScale = 0.4f;
         rigidbody2D.angularVelocity = 0f;
         isFire = false;
-        isSlow = false;
         if(collider2D != null)
             collider2D.isTrigger = false;
         heightSave.Clear();

@@ -17,9 +17,7 @@ public class Item_SlowComponent : MonoBehaviour
 
     private void OnEnable()
     {
-        // Reset for pool reuse, because SizeUp may have scaled the field up earlier; its tween may
-        // still be running.
-        transform.DOKill();
+        // Reset for pool reuse, because SizeUp may have scaled the field up earlier.
         transform.localScale = Vector3.one;
         ballSet.Clear();
     }
