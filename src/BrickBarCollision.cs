@@ -46,7 +46,7 @@ public class BrickBarCollision : MonoBehaviour
                 {
                     size *= GameManager.Instance.BiggerSize * 2f;
                 }
-                DG.Tweening.ShortcutExtensions.DOScale(barTrans, size, 0.6f);
+                barTrans.DOScale(size, 0.6f);
 
                 UIManager.Instance.AddItemCam("size");
             }

@@ -92,6 +92,6 @@ public class BrickBarPosition : MonoBehaviour
     {
         var size = transform.localScale;
         size *= 1.3f;
-        DG.Tweening.ShortcutExtensions.DOScale(transform, size, 0.5f);
+        transform.DOScale(size, 0.5f);
     }
 }
