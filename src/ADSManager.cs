@@ -86,7 +86,7 @@ public class ADSManager : MonoBehaviour
 
     void LineBannerCreate()
     {
-        if ((bool)PlayerInfo.Instance.isRemoveAds == false)
+        if (PlayerInfo.Instance.isRemoveAds == false)
         {
             bannerView = new BannerView(admobbannerAndroid, AdSize.Banner, AdPosition.Top);
             AdRequest.Builder builder = new AdRequest.Builder();
@@ -98,7 +98,7 @@ public class ADSManager : MonoBehaviour
 
     public void LineBannerOn()
     {
-        if ((bool)PlayerInfo.Instance.isRemoveAds == true)
+        if (PlayerInfo.Instance.isRemoveAds == true)
             return;
         if (bannerView != null)
         {
@@ -132,7 +132,7 @@ public class ADSManager : MonoBehaviour
 
     public void ShowRewardVideo()
     {
-        if ((bool)PlayerInfo.Instance.isRemoveAds == true)
+        if (PlayerInfo.Instance.isRemoveAds == true)
             return;
         Debug.Log("Call rewardVideo");
         if (Supersonic.Agent.isRewardedVideoAvailable())
@@ -228,7 +228,7 @@ public class ADSManager : MonoBehaviour
     int currentAdmobShowCount = 1;
     public void ShowInterstitial()
     {
-        if (this.interstitial.IsLoaded() && Percent.CrossPromotion.isInterstitialShowable() && (bool)PlayerInfo.Instance.isRemoveAds == false)
+        if (this.interstitial.IsLoaded() && Percent.CrossPromotion.isInterstitialShowable() && PlayerInfo.Instance.isRemoveAds == false)
         {
             if (interstitial.IsLoaded())
             {

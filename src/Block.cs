@@ -301,7 +301,7 @@ public class Block : MonoBehaviour
 
         float t = 0;
         // With a max of 100 and 25 left, t is 0.75.
-        t = 1 - ((float)blockCount / (float)blockCountMax);
+        t = 1 - ((float)blockCount / blockCountMax);
 
         Color color = Color.Lerp(new Color(1f, 0.231f, 0.254f), new Color(1f, 0.756f, 0.254f), t);
 

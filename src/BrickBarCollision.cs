@@ -119,17 +119,8 @@ public class BrickBarCollision : MonoBehaviour
             Ball ball = col.gameObject.GetComponent<Ball>();
             if (ball != null)
             {
-                // The cast selects Ball_Normal's override, which re-registers the ball and applies
-                // power-up.
-                if (ball is Ball_Normal)
-                {
-                    (ball as Ball_Normal).Fire(dir, true);
-                }
-                else
-                {
-
-                    ball.Fire(dir, true);
-                }
+                // Fire is virtual: a Ball_Normal re-registers itself and takes the power-up.
+                ball.Fire(dir, true);
 
                 ball.ReSizeOne();
             }

@@ -166,7 +166,7 @@ public class UIManager : MonoBehaviour
             Color targetcolor = Color.Lerp(new Color(1f, 0.756f, 0.254f), new Color(1f, 0.231f, 0.254f), value);
             if (scoreSceneScoreText != null)
             {
-                scoreSceneScoreText.text = ((int)Mathf.Lerp(0f, (float)GameManager.Instance.SCORE, value)).ToString();
+                scoreSceneScoreText.text = ((int)Mathf.Lerp(0f, GameManager.Instance.SCORE, value)).ToString();
                 scoreSceneScoreText.color = targetcolor;
             }
             if(scoreSceneBrickImage != null)
@@ -174,7 +174,7 @@ public class UIManager : MonoBehaviour
                 scoreSceneBrickImage.color = targetcolor;
             }
             if (scoreSceneBestScoreText != null)
-                scoreSceneBestScoreText.text = ((int)Mathf.Lerp(0f,(float)((int)PlayerInfo.Instance.BESTSCORE), value)).ToString();
+                scoreSceneBestScoreText.text = ((int)Mathf.Lerp(0f, PlayerInfo.Instance.BESTSCORE, value)).ToString();
             
             // The value is clamped and the last frame reaches exactly 1, so the final score and
             // colour are always shown.
