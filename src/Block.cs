@@ -180,19 +180,17 @@ public class Block : MonoBehaviour
     IEnumerator DotDamageCoroutine(int damage, float time, float intervalTime)
     {
         float totalTime = 0;
-        float DotTotalTime = time;
-        int DotDamage = damage;
 
         var wait = new WaitForSeconds(intervalTime);
 
         while (true)
         {
-            if (totalTime >= DotTotalTime)
+            if (totalTime >= time)
             {
                 break;
             }
 
-            blockCount -= DotDamage;
+            blockCount -= damage;
             HurtEffect();
 
             if (blockCount <= 0)
@@ -299,9 +297,8 @@ public class Block : MonoBehaviour
         yield return null;
         yield return null;
 
-        float t = 0;
         // With a max of 100 and 25 left, t is 0.75.
-        t = 1 - ((float)blockCount / blockCountMax);
+        float t = 1 - ((float)blockCount / blockCountMax);
 
         Color color = Color.Lerp(new Color(1f, 0.231f, 0.254f), new Color(1f, 0.756f, 0.254f), t);
 

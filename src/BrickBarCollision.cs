@@ -80,8 +80,6 @@ public class BrickBarCollision : MonoBehaviour
                     if (ObjectPoolManager.Instance.objectPoolTable["BrickSmallBar"].TryGetNextObject(new Vector3(-2.15f, -1.5f, 0f), Quaternion.identity, out GameObject obj))
                     {
                         obj.transform.localScale = Vector3.one;
-
-                        var script = obj.GetComponent<BrickBarSmallMove>();
                     }
                 UIManager.Instance.AddItemCam("sub");
             }

@@ -52,10 +52,6 @@ public class BrickBarSmallMove : MonoBehaviour
         float intervalTime = durationTime;
         bool switchBool = true;
 
-        // These world positions are not used, and movement is driven in screen space.
-        Vector3 fromPos = new Vector3(-2.15f, -1.5f, 0f);
-        Vector3 targetPos = new Vector3(2.15f, -1.5f, 0);
-
         float yOffset = mainCamera.WorldToScreenPoint(transform.position).y;
         var fromScreenPos = new Vector3(0f, yOffset, 0f);
         var targetScreenPos = new Vector3(mainCamera.pixelWidth, yOffset, 0f);

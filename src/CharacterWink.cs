@@ -25,9 +25,6 @@ public class CharacterWink : MonoBehaviour
 
         bool isRight = true;
 
-        // This wait is built but never used; the loop makes a new wait each time.
-        WaitForSecondsRealtime wait = new WaitForSecondsRealtime(winkIntervalTime);
-
         while (true)
         {
             if (isRight)
