@@ -24,12 +24,12 @@ public class BrickBarSmallMove : MonoBehaviour
     {
         transform.localScale = Vector3.one;
         GameManager.Instance.AddGameObjectSet(gameObject);
-        StartCoroutine("TEST");
+        StartCoroutine("Sweep");
     }
     private void OnDisable()
     {
         transform.localScale = Vector3.one;
-        StopCoroutine("TEST");
+        StopCoroutine("Sweep");
     }
 
     public void InActiveInvoke(float time)
@@ -46,11 +46,11 @@ public class BrickBarSmallMove : MonoBehaviour
     /// Sweeps across the screen and back, each way taking durationTime, at the screen height it was
     /// enabled at.
     /// </summary>
-    IEnumerator TEST()
+    IEnumerator Sweep()
     {
         float totalTime = 0;
         float intervalTime = durationTime;
-        bool switchBool = true;
+        bool toTarget = true;
 
         float yOffset = mainCamera.WorldToScreenPoint(transform.position).y;
         var fromScreenPos = new Vector3(0f, yOffset, 0f);
@@ -66,7 +66,7 @@ public class BrickBarSmallMove : MonoBehaviour
 
             Vector2 newScreenPos;
 
-            if (switchBool)
+            if (toTarget)
             {
                 newScreenPos = Vector3.Lerp(fromScreenPos, targetScreenPos, normalizedTime);
             }
@@ -83,7 +83,7 @@ public class BrickBarSmallMove : MonoBehaviour
             if (totalTime >= intervalTime)
             {
                 totalTime = 0;
-                switchBool = !switchBool;
+                toTarget = !toTarget;
             }
             yield return null;
         }
