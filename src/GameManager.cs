@@ -123,14 +123,14 @@ public class GameManager : MonoBehaviour
         if(ObjectPoolManager.Instance.objectPoolTable.ContainsKey("BallNormal") && ObjectPoolManager.Instance.objectPoolTable["BallNormal"].TryGetNextObject(Vector3.zero, Quaternion.identity, out GameObject tempObj))
         {
 
-            Ball Sb = tempObj.GetComponent<Ball>();
-            if (Sb != null)
+            Ball ball = tempObj.GetComponent<Ball>();
+            if (ball != null)
             {
                 AddGameObjectSet(tempObj);
                 // If the component is a Ball but not a Ball_Normal, the cast yields null and null
                 // is added to normalBallSet.
-                AddNormalBallSet(Sb as Ball_Normal);
-                AddBallSet(Sb);
+                AddNormalBallSet(ball as Ball_Normal);
+                AddBallSet(ball);
             }
 
         }
@@ -151,54 +151,54 @@ public class GameManager : MonoBehaviour
             Vector3 rndDirX;
             rndDirX = new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(0.4f, 0.6f));
 
-            GameObject download = null;
+            GameObject itemObj = null;
             
-            float _x = -2.0f;
+            float posX = -2.0f;
 
-            float _add = 1.25f;
+            float gapX = 1.25f;
 
-            Vector3 _pos;
+            Vector3 pos;
 
-            _pos = new Vector3(_x, 3.0f);
+            pos = new Vector3(posX, 3.0f);
 
             if (ObjectPoolManager.Instance.objectPoolTable.ContainsKey("ItemFloor") &&
-                ObjectPoolManager.Instance.objectPoolTable["ItemFloor"].TryGetNextObject(_pos, Quaternion.identity, out download))
+                ObjectPoolManager.Instance.objectPoolTable["ItemFloor"].TryGetNextObject(pos, Quaternion.identity, out itemObj))
             {
-                download.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
-                Instance.AddGameObjectSet(download);
+                itemObj.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
+                Instance.AddGameObjectSet(itemObj);
             }
 
-            _x += _add;
+            posX += gapX;
 
-            _pos = new Vector3(_x, 3.0f);
+            pos = new Vector3(posX, 3.0f);
 
             if (ObjectPoolManager.Instance.objectPoolTable.ContainsKey("ItemSubBar") &&
-                ObjectPoolManager.Instance.objectPoolTable["ItemSubBar"].TryGetNextObject(_pos, Quaternion.identity, out download))
+                ObjectPoolManager.Instance.objectPoolTable["ItemSubBar"].TryGetNextObject(pos, Quaternion.identity, out itemObj))
             {
-                download.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
-                Instance.AddGameObjectSet(download);
+                itemObj.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
+                Instance.AddGameObjectSet(itemObj);
 			}
 
-            _x += _add;
+            posX += gapX;
 
-            _pos = new Vector3(_x, 3.0f);
+            pos = new Vector3(posX, 3.0f);
 
             if (ObjectPoolManager.Instance.objectPoolTable.ContainsKey("ItemMissile") &&
-                ObjectPoolManager.Instance.objectPoolTable["ItemMissile"].TryGetNextObject(_pos, Quaternion.identity, out download))
+                ObjectPoolManager.Instance.objectPoolTable["ItemMissile"].TryGetNextObject(pos, Quaternion.identity, out itemObj))
             {
-                download.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
-                Instance.AddGameObjectSet(download);
+                itemObj.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
+                Instance.AddGameObjectSet(itemObj);
 			}
 
-            _x += _add;
+            posX += gapX;
 
-            _pos = new Vector3(_x, 3.0f);
+            pos = new Vector3(posX, 3.0f);
 
             if (ObjectPoolManager.Instance.objectPoolTable.ContainsKey("ItemNormalUp") &&
-                ObjectPoolManager.Instance.objectPoolTable["ItemNormalUp"].TryGetNextObject(_pos, Quaternion.identity, out download))
+                ObjectPoolManager.Instance.objectPoolTable["ItemNormalUp"].TryGetNextObject(pos, Quaternion.identity, out itemObj))
             {
-                download.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
-                Instance.AddGameObjectSet(download);
+                itemObj.transform.localScale = new Vector3(itemSize, itemSize, itemSize);
+                Instance.AddGameObjectSet(itemObj);
 			}
         }
 
@@ -308,13 +308,13 @@ public class GameManager : MonoBehaviour
 
             scrollTouch.Reset();
 
-            StartCoroutine(TestTouch());
+            StartCoroutine(ReplayTouch());
         }
             
 
     }
 
-    IEnumerator TestTouch()
+    IEnumerator ReplayTouch()
     {
          // Waits one frame so the replayed press arrives after the reset and resize have settled.
          yield return null;
