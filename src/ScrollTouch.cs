@@ -57,8 +57,8 @@ public class ScrollTouch : MonoBehaviour, IDragHandler, IPointerDownHandler, IPo
         touchID = eventData.pointerId;
         // The previous position is stored in world units, so the drag delta is measured in world
         // units too.
-        Vector3 screenPos = Camera.main.ScreenToWorldPoint(eventData.position);
-        this.touchPrevPosition = screenPos;
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(eventData.position);
+        this.touchPrevPosition = worldPos;
     }
 
     public void OnDrag(PointerEventData eventData)

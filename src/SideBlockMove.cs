@@ -45,22 +45,22 @@ public class SideBlockMove : MonoBehaviour
                 if (isRight)
                 {
                     //오른쪽
-                    var myScreenPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth, mainCamera.pixelHeight / 2, 0));
+                    var worldPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth, mainCamera.pixelHeight / 2, 0));
                     // Half of the 0.3 collider width, scaled by BiggerSize, so the inner face of
                     // the wall lines up with the screen edge.
-                    myScreenPos.x += 0.15f * GameManager.Instance.BiggerSize;
+                    worldPos.x += 0.15f * GameManager.Instance.BiggerSize;
 
                     //TransformPos
-                    transform.position = myScreenPos;
+                    transform.position = worldPos;
                 }
                 else
                 {
                     //왼쪽
-                    var myScreenPos = mainCamera.ScreenToWorldPoint(new Vector3(0, mainCamera.pixelHeight / 2, 0));
-                    myScreenPos.x -= 0.15f * GameManager.Instance.BiggerSize;
+                    var worldPos = mainCamera.ScreenToWorldPoint(new Vector3(0, mainCamera.pixelHeight / 2, 0));
+                    worldPos.x -= 0.15f * GameManager.Instance.BiggerSize;
 
                     //TransformPos
-                    transform.position = myScreenPos;
+                    transform.position = worldPos;
                 }
 
                 //Collider Size

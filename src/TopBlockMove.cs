@@ -41,26 +41,26 @@ public class TopBlockMove : MonoBehaviour
             if (isTop)
             {
                 //상단
-                var myScreenPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, mainCamera.pixelHeight, 0));
+                var worldPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, mainCamera.pixelHeight, 0));
 
                 //바가 너무 높이올라가지 않게 조정
-                myScreenPos.y += 0.5f * GameManager.Instance.BiggerSize;
+                worldPos.y += 0.5f * GameManager.Instance.BiggerSize;
                 // This fixed offset is not scaled by BiggerSize, so at BiggerSize 1 the wall's
                 // center sits 0.48 below the top edge.
-                myScreenPos.y -= 0.98f;
+                worldPos.y -= 0.98f;
                 //TransformPos
-                transform.position = myScreenPos;
+                transform.position = worldPos;
             }
             else
             {
                 //하단
-                var myScreenPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, 0, 0));
+                var worldPos = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, 0, 0));
                 // Half of the 1-unit collider height, so the top face of the bottom wall sits on
                 // the screen's bottom edge.
-                myScreenPos.y -= 0.5f * GameManager.Instance.BiggerSize;
+                worldPos.y -= 0.5f * GameManager.Instance.BiggerSize;
 
                 //TransformPos
-                transform.position = myScreenPos;
+                transform.position = worldPos;
             }
 
             //Collider Size

@@ -211,9 +211,9 @@ public class UIManager : MonoBehaviour
         if(getItemSrc != null){
             GameObject obj = Instantiate(getItemSrc, getItemPosition);
             obj.transform.localScale = Vector3.one;
-            GetItemCam text = obj.GetComponent<GetItemCam>();
-            if(text != null)
-                text.SetItemCam(itemName);
+            GetItemCam itemCam = obj.GetComponent<GetItemCam>();
+            if(itemCam != null)
+                itemCam.SetItemCam(itemName);
         }
     }
 
