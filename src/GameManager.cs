@@ -140,16 +140,12 @@ public class GameManager : MonoBehaviour
 		if (PlayerInfo.Instance.hiddenOn)
 		{
 
-            float itemSize;
+            float itemSize = 1.0f;
 
-            itemSize = 1.0f;
-
-            float rndX;
             // rndX and rndDirX are computed but never read, so each call only advances the random
             // sequence.
-            rndX = Random.Range(1.5f, 4.0f);
-            Vector3 rndDirX;
-            rndDirX = new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(0.4f, 0.6f));
+            float rndX = Random.Range(1.5f, 4.0f);
+            Vector3 rndDirX = new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(0.4f, 0.6f));
 
             GameObject itemObj = null;
             
@@ -157,9 +153,7 @@ public class GameManager : MonoBehaviour
 
             float gapX = 1.25f;
 
-            Vector3 pos;
-
-            pos = new Vector3(posX, 3.0f);
+            Vector3 pos = new Vector3(posX, 3.0f);
 
             if (ObjectPoolManager.Instance.objectPoolTable.ContainsKey("ItemFloor") &&
                 ObjectPoolManager.Instance.objectPoolTable["ItemFloor"].TryGetNextObject(pos, Quaternion.identity, out itemObj))
