@@ -120,9 +120,7 @@ public class PlayerInfo : MonoBehaviour
 
     public void Check5Time()
 	{
-        int connectTime;
-
-        connectTime = ObscuredPrefs.GetInt(CONNECTTIME, 0);
+        int connectTime = ObscuredPrefs.GetInt(CONNECTTIME, 0);
 
 		// The counter stops at 6, so it only needs to count up to the threshold and never grows
 		// past it.
